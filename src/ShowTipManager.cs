@@ -1,0 +1,38 @@
+using UnityEngine;
+
+public class ShowTipManager : MonoBehaviour {
+    public GameObject prefabTipCanvas;
+    public GameObject prefabTipInfiniteCanvas;
+
+    void Awake()
+    {
+
+    }
+
+    /// <summary>
+    /// Opens a tip canvas only when none of either kind already exists, so repeated presses never
+    /// stack tips.
+    /// </summary>
+    public void ShowTip()
+    {
+
+        GameObject tipCanvas;
+
+        GameObject temp = GameObject.FindWithTag("TipCanvas");
+        GameObject temp2 = GameObject.FindWithTag("TipInfiniteCanvas");
+
+        if (temp == null && temp2 == null)
+        {
+            if (LevelCreator.instance.isInfinite)
+            {
+                tipCanvas = Instantiate(prefabTipInfiniteCanvas);
+                tipCanvas.GetComponent<TipManager>().StartTips();
+            }
+            else
+            {
+                tipCanvas = Instantiate(prefabTipCanvas);
+                tipCanvas.GetComponent<TipManager>().StartTips();
+            }
+        }
+    }
+}
