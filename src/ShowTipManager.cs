@@ -6,7 +6,9 @@ public class ShowTipManager : MonoBehaviour {
 
     void Awake()
     {
-
+        // The tips open by themselves on the first play of a mode
+        if (LevelCreator.instance.isInfinite ? InfiniteLevelManager.Instance.LoadTipInfinite() == 1 : LevelCreator.instance.LoadTip())
+            ShowTip();
     }
 
     /// <summary>

@@ -1,0 +1,7 @@
+/// <summary>
+/// Shared pieces of the texts.
+/// </summary>
+public static class Messages {
+    // Line break that texts are joined with
+    public const string nL = "\n";
+}
