@@ -1,21 +1,12 @@
 using UnityEngine;
 using System;
 using System.IO;
-using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine.UI;
 
 /// <summary>
 /// Share button that shows and shares the saved best score.
 /// </summary>
 public class HighScore : MonoBehaviour {
-    /// <summary>
-    /// Set before any deserialization in Start.
-    /// </summary>
-    void Awake() {
-        // UWP App Bug Fix
-        System.Environment.SetEnvironmentVariable("MONO_REFLECTION_SERIALIZER", "yes");
-    }
-
     // Initialize
     void Start() {
         // Only happens when user finishes at least one level when infinite mode is active (Ongoing mostly)
@@ -33,18 +24,17 @@ public class HighScore : MonoBehaviour {
         ShareBunch.GetInstance().ShareText(Language.Instance.GetLang("ShareHighScore1") + " " + LoadMaxScore() + " " + Language.Instance.GetLang("ShareHighScore2"));
     }
 
-    // Load maxScore
+    // Load maxScore: the score file holds two 32-bit ints, score then level (8 bytes), as
+    // InfiniteLevelManager writes it
     int LoadMaxScore() {
-        BinaryFormatter bf = new BinaryFormatter();
-        // Only ScoreData may be read from the score file.
-        bf.Binder = new SaveDataBinder(typeof(ScoreData));
-
         if (File.Exists(Application.persistentDataPath + "/" + "score.dat")) {
             FileStream stream = File.Open(Application.persistentDataPath + "/" + "score.dat", FileMode.Open);
-            ScoreData data = (ScoreData)bf.Deserialize(stream);
-            stream.Close();
+            BinaryReader reader = new BinaryReader(stream);
+            // Any other length counts as zero
+            int maxScore = stream.Length == 8 ? reader.ReadInt32() : 0;
+            reader.Close();
 
-            return data.iMaxScore;
+            return maxScore;
         }
         
         // No score file counts as zero, which hides the button.
