@@ -98,12 +98,10 @@ namespace UnityEngine {
 
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
-        public string tag { get { return gameObject.tag; } }
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
         public T GetComponentInChildren<T>() { return gameObject.GetComponentsInChildren<T>().FirstOrDefault(); }
-        public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
     }
 
     public class Transform : Component, IEnumerable {
@@ -305,7 +303,7 @@ namespace UnityEngine {
 
     // The host's part: scene loading, the frame loop, coroutines and delayed destroys.
     public static class Engine {
-        public const float frameTime = 1f / 60;
+        const float frameTime = 1f / 60;
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static bool building;
         internal static string pendingScene;
@@ -363,7 +361,7 @@ namespace UnityEngine {
             for (float t = 0; t < seconds; t += frameTime) Frame();
         }
 
-        public static void Frame() {
+        static void Frame() {
             Time.deltaTime = frameTime * Time.timeScale;
             time += Time.deltaTime;
             List<Component> live = objects.SelectMany(o => o.components).Where(c => c.awoken).ToList();
