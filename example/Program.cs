@@ -46,9 +46,8 @@ public static class Program {
                     GameObject found = GameObject.Find(words[1]);
                     Button button = found == null ? null : found.GetComponent<Button>();
                     if (button == null) return "no button at " + words[1] + "\n";
-                    Image image = found.GetComponent<Image>();
-                    // A locked or hidden button takes no click
-                    if (button.interactable && (image == null || image.enabled)) button.onClick.Invoke();
+                    // Only a button on screen that is open takes the click
+                    if (Display().Contains("[button] " + words[1])) button.onClick.Invoke();
                     break;
                 }
                 case "tap": {
