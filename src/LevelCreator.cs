@@ -149,7 +149,7 @@ public class LevelCreator : MonoBehaviour {
             bf.Binder = new SaveDataBinder(typeof(GameData));
 
             // File directory
-            FileStream stream = File.Open(Application.persistentDataPath + "/" + "gameLevel.dat", FileMode.Open);
+            using FileStream stream = File.Open(Application.persistentDataPath + "/" + "gameLevel.dat", FileMode.Open);
 
             GameData data = (GameData)bf.Deserialize(stream);
             stream.Close();
@@ -208,7 +208,7 @@ public class LevelCreator : MonoBehaviour {
             bf.Binder = new SaveDataBinder(typeof(TipData));
 
             // File directory
-            FileStream stream = File.Open(Application.persistentDataPath + "/" + "tip.dat", FileMode.Open);
+            using FileStream stream = File.Open(Application.persistentDataPath + "/" + "tip.dat", FileMode.Open);
 
             TipData data = (TipData)bf.Deserialize(stream);
             stream.Close();
