@@ -54,11 +54,10 @@ public class GameEndManager : MonoBehaviour
 
         // All four animator flags start false so the panel begins hidden whatever the controller
         // defaults are.
-        bool a = false;
-        IsNext = a;
-        IsQuit = a;
-        IsRetry = a;
-        IsShow = a;
+        IsNext = false;
+        IsQuit = false;
+        IsRetry = false;
+        IsShow = false;
 
         Localize();
         // The table is created here, before Start fills it, so GameEnd must not run before this
@@ -138,10 +137,9 @@ public class GameEndManager : MonoBehaviour
             // Moves the current score into lastGameIScore before it is compared against the saved
             // best below.
             ILManager.clearCurrentScore();
-            int temp = remainingTiles - preSelectedTiles;
             ((Text)textTable["winLostText"]).text = Language.Instance.GetLang("InGameWarning4");
             ((Text)textTable["resultText"]).text = Language.Instance.GetLang("InGameWarning5") + remainingTiles
-                + Messages.nL + Language.Instance.GetLang("InGameWarning8") + temp + Language.Instance.GetLang("InGameWarning9");
+                + Messages.nL + Language.Instance.GetLang("InGameWarning8") + (remainingTiles - preSelectedTiles) + Language.Instance.GetLang("InGameWarning9");
             int best = ILManager.LoadMaxScore();
             // Only a strictly higher score is saved, so a tie keeps the stored file unchanged.
             if (ILManager.lastGameIScore > best)
