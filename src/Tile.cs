@@ -15,7 +15,7 @@ public class Tile : MonoBehaviour
     public bool isFade;
 
     SpriteRenderer srenderer;
-    Color temp;
+    Color color;
 
     // Use this for initialization
     void Awake()
@@ -33,17 +33,17 @@ public class Tile : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        temp = srenderer.color;
+        color = srenderer.color;
         // Destroyed tiles fade fully out at 2 alpha per second, about half a second from opaque.
-        if (isDestroyed && temp.a > 0.0)
+        if (isDestroyed && color.a > 0.0)
         {
-            temp.a -= Time.deltaTime*2f;
-            srenderer.color = temp;
+            color.a -= Time.deltaTime*2f;
+            srenderer.color = color;
         }
-        else if (isFade && temp.a > 0.3)
+        else if (isFade && color.a > 0.3)
         {
-            temp.a -= Time.deltaTime*2f;
-            srenderer.color = temp;
+            color.a -= Time.deltaTime*2f;
+            srenderer.color = color;
         }
     }
 }

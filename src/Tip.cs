@@ -27,20 +27,17 @@ public class Tip : MonoBehaviour {
 	void Update () {
         AnimatorStateInfo stateInfo = animator.GetCurrentAnimatorStateInfo(0);
 
-        bool temp;
         // Blocks clicks on every state except the fully shown Show state, including the
         // transitions in and out.
         if (stateInfo.IsName("Show"))
         {
-            temp = true;
-            canvasGroup.interactable =temp;
-            canvasGroup.blocksRaycasts = temp;
+            canvasGroup.interactable = true;
+            canvasGroup.blocksRaycasts = true;
         }
         else
         {
-            temp = false;
-            canvasGroup.interactable = temp;
-            canvasGroup.blocksRaycasts = temp;
+            canvasGroup.interactable = false;
+            canvasGroup.blocksRaycasts = false;
         }
     }
 }
