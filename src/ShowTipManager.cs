@@ -20,10 +20,10 @@ public class ShowTipManager : MonoBehaviour {
 
         GameObject tipCanvas;
 
-        GameObject temp = GameObject.FindWithTag("TipCanvas");
-        GameObject temp2 = GameObject.FindWithTag("TipInfiniteCanvas");
+        GameObject openTipCanvas = GameObject.FindWithTag("TipCanvas");
+        GameObject openTipInfiniteCanvas = GameObject.FindWithTag("TipInfiniteCanvas");
 
-        if (temp == null && temp2 == null)
+        if (openTipCanvas == null && openTipInfiniteCanvas == null)
         {
             if (LevelCreator.instance.isInfinite)
             {

@@ -5,7 +5,7 @@ using System.Collections;
 public class TipManager : MonoBehaviour {
     public Tip currentTip;
 
-    bool bonce;
+    bool canEscape;
 
     GameMenuManager gameMenuManager;
 
@@ -13,7 +13,7 @@ public class TipManager : MonoBehaviour {
     {
         // Needs a root object named GameMenu1Canvas in the scene; the lookup fails without it.
         gameMenuManager = GameObject.Find("/GameMenu1Canvas").GetComponent<GameMenuManager>();
-        bonce = true;
+        canEscape = true;
     }
 
     public void StartTips()
@@ -68,11 +68,11 @@ public class TipManager : MonoBehaviour {
     }
     void Update()
     {
-		// bonce makes Escape end the tips only once, which keeps the board toggles paired.
-		if (Input.GetKeyDown(KeyCode.Escape) && bonce)
+		// canEscape makes Escape end the tips only once, which keeps the board toggles paired.
+		if (Input.GetKeyDown(KeyCode.Escape) && canEscape)
 		{
 			EndTips ();
-		    bonce = false;
+		    canEscape = false;
 		}
     }
 }
