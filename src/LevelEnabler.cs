@@ -36,14 +36,14 @@ public class LevelEnabler : MonoBehaviour {
         if (int.Parse(name) == 0) {
             // To hide on awake, we need to disable the component.
             if (maxLevel < 2)
-                GetComponent<Button>().interactable = false;
+                button.interactable = false;
         } else {
             // Level
             level = int.Parse(name);
 
             // Block the given level!
             if (level > maxLevel)
-                GetComponent<Button>().interactable = false;
+                button.interactable = false;
         }
     }
 

@@ -49,7 +49,7 @@ public class ScoreManager : MonoBehaviour {
         // The best line is left unchanged when no positive best score is stored.
         if (best > 0)
         {
-            highScoreText.GetComponent<Text>().text = Language.Instance.GetLang("Best") + " " + InfiniteLevelManager.Instance.LoadMaxScore();
+            highScoreText.GetComponent<Text>().text = Language.Instance.GetLang("Best") + " " + best;
         }
 
     }
